@@ -8,7 +8,7 @@ namespace Plugin
         /// Requires the shared Advertising component on the same object; Id comes from its ADCOLONY
         /// constant.
         /// </summary>
-        [RequireComponent(typeof(Plugin.Advertising))]
+        [RequireComponent(typeof(global::Plugin.Advertising))]
         public class AdvertisingAdColony : SingletonDontDestroy<AdvertisingAdColony>, IAdvertising, IAdvertisingVideo
         {
                 /// <summary>

@@ -11,7 +11,7 @@ namespace Plugin
     /// Requires the shared Advertising component, which this class calls back into for banner setup
     /// and display.
     /// </summary>
-    [RequireComponent(typeof(Plugin.Advertising))]
+    [RequireComponent(typeof(global::Plugin.Advertising))]
     public class AdvertisingAdMobile : SingletonDontDestroy<AdvertisingAdMobile>, IAdvertising, IAdvertisingBanner, IAdvertisingInterstitial
     {
         [Header("Configuration Advertising AdMobile:")]
@@ -400,21 +400,21 @@ namespace Plugin
                     case BannerPosition.BottomRight:
                         // Bottom banners replace only the bottom padding with the banner height in
                         // dp; the other sides keep their current values.
-                        Plugin.Unity.UnityPlayerResizable.setPaddingDp(
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpTop, 
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
+                        global::Plugin.Unity.UnityPlayerResizable.setPaddingDp(
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpTop, 
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
                             getHeightBanner());
                         break;
 
                     case BannerPosition.Top:
                     case BannerPosition.TopLeft:
                     case BannerPosition.TopRight:
-                        Plugin.Unity.UnityPlayerResizable.setPaddingDp(
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
+                        global::Plugin.Unity.UnityPlayerResizable.setPaddingDp(
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
                             getHeightBanner(),
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
-                            Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
                         break;
                 }
             }
@@ -426,21 +426,21 @@ namespace Plugin
                     case BannerPosition.Bottom:
                     case BannerPosition.BottomLeft:
                     case BannerPosition.BottomRight:
-                        Plugin.Unity.UnityPlayerResizable.setPaddingDp(
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpTop, 
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
+                        global::Plugin.Unity.UnityPlayerResizable.setPaddingDp(
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpTop, 
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
                             0);
                         break;
 
                     case BannerPosition.Top:
                     case BannerPosition.TopLeft:
                     case BannerPosition.TopRight:
-                        Plugin.Unity.UnityPlayerResizable.setPaddingDp(
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
+                        global::Plugin.Unity.UnityPlayerResizable.setPaddingDp(
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
                             0,
-                            Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
-                            Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
                         break;
                 }
             }

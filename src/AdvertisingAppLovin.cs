@@ -8,7 +8,7 @@ namespace Plugin
 	/// Requires the shared Advertising component on the same object; Id comes from its APPLOVIN
 	/// constant.
 	/// </summary>
-	[RequireComponent(typeof(Plugin.Advertising))]
+	[RequireComponent(typeof(global::Plugin.Advertising))]
 	public class AdvertisingAppLovin : SingletonDontDestroy<AdvertisingAppLovin>, IAdvertising, IAdvertisingInterstitial, IAdvertisingVideo
 	{
                 [Header(" * La activación del Test Mode se realiza desde la web.")]

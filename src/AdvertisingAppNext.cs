@@ -8,7 +8,7 @@ namespace Plugin
         /// Requires the shared Advertising component; this adapter only provides tracking and
         /// ignores the config dictionary.
         /// </summary>
-        [RequireComponent(typeof(Plugin.Advertising))]
+        [RequireComponent(typeof(global::Plugin.Advertising))]
         public class AdvertisingAppNext : SingletonDontDestroy<AdvertisingAppNext>, IAdvertising, IAdvertisingTracking
         {
                 [Header(" * AppNext se activa según el WebService.")]

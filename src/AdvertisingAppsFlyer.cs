@@ -7,7 +7,7 @@ namespace Plugin
         /// <summary>
         /// Requires the shared Advertising component; this adapter serves tracking only.
         /// </summary>
-        [RequireComponent(typeof(Plugin.Advertising))]
+        [RequireComponent(typeof(global::Plugin.Advertising))]
         public class AdvertisingAppsFlyer : SingletonDontDestroy<AdvertisingAppsFlyer>, IAdvertising, IAdvertisingTracking
         {
                 [Header(" * AppsFlyer se activa según el WebService.")]

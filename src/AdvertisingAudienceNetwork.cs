@@ -24,7 +24,7 @@ namespace Plugin{
 		private AdvertisingEvent m_eventAdvertising=null;
 		private AdvertisingEvent m_event=null;
 		
-		private Plugin.AudienceNetwork.InterstitialAd m_interstitial;
+		private global::Plugin.AudienceNetwork.InterstitialAd m_interstitial;
 		
 		
 		private int id = Advertising.FACEBOOK;
@@ -83,11 +83,11 @@ namespace Plugin{
 			  		// Test devices are added before the ad object is created; a null array would
 			  		// throw here.
 			  		foreach(string hashedId in hashedsIdDevices){
-			  			Plugin.AudienceNetwork.AdSetting.addTestDevice(hashedId);
+			  			global::Plugin.AudienceNetwork.AdSetting.addTestDevice(hashedId);
 			  		}
 			  	}
 			  					    
-			    m_interstitial = new Plugin.AudienceNetwork.InterstitialAd(AudienceNetworkPlacementId);
+			    m_interstitial = new global::Plugin.AudienceNetwork.InterstitialAd(AudienceNetworkPlacementId);
 			    m_interstitial.OnError += OnError;
 			    m_interstitial.OnAdClicked += OnAdClicked;
 			    m_interstitial.OnAdLoaded += OnAdLoaded;
@@ -135,7 +135,7 @@ namespace Plugin{
 		
 		
 		
-		private void OnError(Plugin.AudienceNetwork.AdError error)
+		private void OnError(global::Plugin.AudienceNetwork.AdError error)
 		{
 			 Debug.Log("AdvertisingAudienceNetwork::Interstitial::OnError() > event received");
 			 Debug.Log(" code: " + error.getErrorCode());

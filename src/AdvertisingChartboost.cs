@@ -114,10 +114,10 @@ namespace Plugin
 		
 		public void InitializateTracking (Tracking tracking)
 		{
-				string emailGoogle = Plugin.Utility.Account.getGoogleAccount ().ToLower ();
+				string emailGoogle = global::Plugin.Utility.Account.getGoogleAccount ().ToLower ();
 				Debug.Log ("emailGoogle:" + emailGoogle);
 				
-				string emailChartboost = Plugin.Utility.Account.getAccountByType ("com.chartboost").ToLower ();
+				string emailChartboost = global::Plugin.Utility.Account.getAccountByType ("com.chartboost").ToLower ();
 				Debug.Log ("emailChartboost:" + emailChartboost);
 				
 				// Match on "chartboost" anywhere in the lowercased account names; IndexOf returns

@@ -36,8 +36,8 @@ namespace Plugin {
 		public override void Awake()
 		{
 			base.Awake();
-			// A wrapper is made only when actived, yet both sendEvent overloads are empty, so no
-			// events leave this class.
+			// The wrapper is built here only when actived; sendEvent goes through Native, which
+			// builds it on first use otherwise.
 			if (actived) {
 				analyticsGoogleWrappers = new AnalyticsGoogleWrappers (id);
 			}
@@ -47,7 +47,10 @@ namespace Plugin {
 		/// Start this instance.
 		/// </summary>
 		void Start() {
-
+			// Sent once at Start, only if Awake created the wrapper.
+			if (analyticsGoogleWrappers != null && actived && sendViewInitial) {
+				analyticsGoogleWrappers.logEvent (nameViewInitial);
+			}
 		}
 
 		/// <summary>
@@ -56,7 +59,7 @@ namespace Plugin {
 		/// <param name="eventName">Event name.</param>
 		public void sendEvent(string eventName)
 		{
-
+			Native.logEvent (eventName);
 		}
 
 		/// <summary>
@@ -66,7 +69,7 @@ namespace Plugin {
 		/// <param name="action">Action.</param>
 		public void sendEvent(string category, string action)
 		{
-
+			Native.logEventeParams (category, action);
 		}
 
 		/// <summary>

@@ -1,0 +1,14 @@
+namespace Plugin {
+	/// <summary>
+	/// Banner position; cast to AdPosition, so the order must stay the same.
+	/// </summary>
+	public enum BannerPosition
+	{
+		Top,
+		Bottom,
+		TopLeft,
+		TopRight,
+		BottomLeft,
+		BottomRight
+	}
+}

@@ -1,0 +1,8 @@
+namespace Plugin {
+	/// <summary>
+	/// Marks an analytics component.
+	/// </summary>
+	public interface IAnalytics
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Plugin {
+	/// <summary>
+	/// Offerwall ad; its SDK is not built in, so it holds nothing.
+	/// </summary>
+	public class Offerwall
+	{
+	}
+}
