@@ -1,0 +1,102 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Plugin.Tests
+{
+	/// <summary>
+	/// J1: Advertising.Start reads the ads config and the priorities and starts the networks.
+	/// </summary>
+	public class StartUpTests
+	{
+		[Fact]
+		public void StartAppliesConfigAndPrioritiesAndShowsTheStartInterstitial()
+		{
+			using (var scene = new Scene(priority: "\"OC\":4,\"OW\":0,\"CA\":0,\"CAV\":1,\"PRIORIDAD\":\"6,3\",\"ES\":\"3\",\"PV\":\"2\",\"BGV\":0"))
+			{
+				scene.Advertising.showInterstitialInStart = true;
+				scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; a.showBannerInStart = false; });
+				scene.Add<AdvertisingHeyzap>(a => { a.actived = true; a.enabledVideo = true; });
+				scene.Add<AdvertisingStartApp>(a => a.actived = true);
+				scene.Add<AdvertisingAppLovin>();
+				int connected = 0;
+				Advertising.OnNetworkConnected += () => connected++;
+				scene.Start();
+				Scene.Frames();
+
+				var advertising = scene.Advertising;
+				Assert.Equal("ws-interstitial", GoogleMobileAds.Api.InterstitialAd.All.Single().AdUnitId);
+				Assert.Equal("ws-heyzap", Heyzap.HeyzapAds.PublisherId);
+				Assert.Equal("ws-startapp", StartApp.StartAppWrapper.applicatonId);
+				Assert.Equal(new[] { "/ads", "/priority?id=3" }, scene.Server.Requests.Take(2));
+				Assert.Equal(new[] { 6, 3 }, advertising.priorityInterstital);
+				Assert.Equal(new[] { 3 }, advertising.priorityInterstitalOut);
+				Assert.Equal(new[] { 2 }, advertising.priorityVideo);
+				Assert.Equal(4, advertising.frequencyInterstitial);
+				Assert.False(advertising.enableOfferwall);
+				Assert.False(advertising.enableRotationInterstitial);
+				Assert.True(advertising.enableRotationVideo);
+				Assert.False(advertising.enableBannerGameplay);
+				// Registered by format: the inactive AppLovin and the interstitial-less Heyzap are left out.
+				Assert.Equal(new[] { 3, 6 }, advertising.AdvertisingInterstitial.Keys.OrderBy(k => k));
+				Assert.Equal(new[] { 2 }, advertising.AdvertisingsVideo.Keys);
+				// The start interstitial comes from the exit list: AdMob.
+				Assert.Equal(1, GoogleMobileAds.Api.InterstitialAd.All.Single().Shows);
+				Assert.Equal(0, StartApp.StartAppWrapper.Shows);
+				Assert.Equal(2, connected);
+			}
+		}
+
+		[Fact]
+		public void StartWaitsForAnAdsConfigWithItem()
+		{
+			using (var scene = new Scene(ads: null))
+			{
+				scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; });
+				scene.Object.SetActive(true);
+				Engine.Run(0.5f);
+				Assert.Equal(new[] { "/ads" }, scene.Server.Requests);
+				Assert.Null(scene.Advertising.AdvertisingInterstitial);
+			}
+			using (var scene = new Scene(ads: "{}"))
+			{
+				scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; });
+				scene.Object.SetActive(true);
+				Engine.RunUntil(() => scene.Server.Requests.Count == 2, 2f);
+				Engine.Run(0.2f);
+				Assert.Equal(new[] { "/ads", "/priority?id=3" }, scene.Server.Requests);
+				Assert.Null(scene.Advertising.AdvertisingInterstitial);
+				Assert.Empty(GoogleMobileAds.Api.InterstitialAd.All);
+			}
+		}
+
+		[Fact]
+		public void PriorityFieldThatDoesNotParseStopsTheLaterFieldsOnly()
+		{
+			using (var scene = new Scene(priority: "\"OC\":5,\"PRIORIDAD\":\"3,,6\",\"ES\":\"6\""))
+			{
+				var exitList = scene.Advertising.priorityInterstitalOut;
+				scene.Add<AdvertisingStartApp>(a => a.actived = true);
+				scene.Start();
+				Assert.Equal(5, scene.Advertising.frequencyInterstitial);
+				Assert.Same(exitList, scene.Advertising.priorityInterstitalOut);
+				Assert.True(scene.Advertising.isSupportInterstitial(Advertising.STARTAPP));
+			}
+		}
+
+		[Fact]
+		public void DebugRequestPriorityParsesTheInspectorText()
+		{
+			using (var scene = new Scene())
+			{
+				scene.Advertising.debugRequestPriority = true;
+				scene.Advertising.requestPriority = "{\"PRIORIDAD\":[{\"OC\":7,\"ES\":\"6,3\"}]}";
+				scene.Add<AdvertisingStartApp>(a => a.actived = true);
+				scene.Start();
+				Assert.Equal(7, scene.Advertising.frequencyInterstitial);
+				Assert.Equal(new[] { 6, 3 }, scene.Advertising.priorityInterstitalOut);
+				Assert.DoesNotContain("/priority?id=3", scene.Server.Requests);
+			}
+		}
+	}
+}
