@@ -50,8 +50,12 @@ public static class Program
 			scene.AddComponent<AdvertisingAppsFlyer>();
 			scene.AddComponent<AdvertisingAppNext>();
 
-			scene.AddComponent<AnalyticsFlurry>().actived = true;
-			scene.AddComponent<AnalyticsGoogle>().actived = true;
+			var flurry = scene.AddComponent<AnalyticsFlurry>();
+			flurry.actived = true;
+			flurry.id = "FLURRYEXAMPLEKEY0001";
+			var google = scene.AddComponent<AnalyticsGoogle>();
+			google.actived = true;
+			google.id = "UA-00000001-1";
 
 			scene.SetActive(true);
 			Engine.Run(4f);

@@ -338,6 +338,7 @@ namespace Plugin
                         this.m_banner.Hide();
                     }
                     this.m_banner.Destroy();
+                    this.m_availableBanner = false;
                 }
                 // Cleared before updateOverlap so the padding reserved for the old banner is taken
                 // away.

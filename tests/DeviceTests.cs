@@ -37,6 +37,13 @@ namespace Plugin.Tests
 					Assert.False(scene.Advertising.isShowBanner(Advertising.ADMOBILE));
 					Assert.False(banner.Visible);
 					Assert.Equal(new[] { 0, 0 }, new[] { View.getPaddingTop(), View.getPaddingBottom() });
+
+					// A reconnect configures a new banner, shown once it has loaded.
+					Advertising.OnNetworkConnected();
+					var second = GoogleMobileAds.Api.BannerView.All.Last();
+					Assert.True(banner.Destroyed);
+					Assert.NotNull(second.LastRequest);
+					Assert.True(second.Visible && scene.Advertising.isShowBanner(Advertising.ADMOBILE));
 				}
 		}
 
