@@ -112,11 +112,11 @@ namespace Plugin.Tests
 		}
 
 		[Fact]
-		public void VideoPriorityFallsBackAndFailsWhenNoneHasAVideo()
+		public void VideoPriorityCountsCallsFallsBackAndFailsWhenNoneHasAVideo()
 		{
 			using (var scene = new Scene(priority: "\"CAV\":1,\"PV\":\"5,2\""))
 			{
-				scene.Advertising.frequencyVideo = 1;
+				scene.Advertising.frequencyVideo = 2;
 				scene.Add<AdvertisingUnityAds>(a => { a.actived = true; a.enabledVideo = true; });
 				scene.Add<AdvertisingHeyzap>(a => { a.actived = true; a.enabledVideo = true; });
 				UnityEngine.Advertisements.Advertisement.FailLoads = true;
@@ -124,11 +124,15 @@ namespace Plugin.Tests
 				Heyzap.HeyzapAds.FailLoads = true;
 				scene.Advertising.ShowVideoPriority(scene.Listener);
 				Scene.Frames();
+				Assert.Empty(scene.Events);
+				scene.Advertising.ShowVideoPriority(scene.Listener);
+				Scene.Frames();
 				Assert.Equal(new[] { EventTypes.Opened, EventTypes.Finished, EventTypes.Closed }, scene.Types());
 				Assert.Equal(Advertising.HEYZAP, scene.Events[0].Advertising.Id);
 				Assert.Equal(1, Advertising.CurrentPriorityVideo);
 
 				scene.Events.Clear();
+				scene.Advertising.ShowVideoPriority(scene.Listener);
 				scene.Advertising.ShowVideoPriority(scene.Listener);
 				Scene.Frames();
 				Assert.Equal(EventTypes.Failed, scene.Events.Single().EventType);
