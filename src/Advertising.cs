@@ -393,10 +393,10 @@ public class Advertising : SingletonDontDestroy<Advertising>
 			
 			if (launch.ContainsKey ("item")) {
 				webServiceConfig = launch ["item"] as Dictionary<string, object>;
-				// Initialisation waits on this flag. It is set only when the response contains an
-				// "item" object, or cleared when parsing throws.
-				m_waitAdsConfig = true;
 			}
+			// Initialisation waits on this flag. Without an "item" object the networks keep their
+			// inspector ids.
+			m_waitAdsConfig = true;
 
 			// The priority request is made at most once, and it is skipped when debug text is used
 			// in place of the web service.
@@ -406,6 +406,11 @@ public class Advertising : SingletonDontDestroy<Advertising>
 				    new RequestListener(RequestPrioritySucces, RequestPriorityFailed)
 				);
 				m_requestPriority.execute();
+			}
+			else if(debugRequestPriority == false && useWebService == false)
+			{
+				// Without the web service the inspector priorities stand.
+				m_waitWebService = true;
 			}
 			
 			if(debugRequestPriority){
@@ -417,13 +422,18 @@ public class Advertising : SingletonDontDestroy<Advertising>
 		} catch (Exception e) {
 			
 			Debug.LogException(e);
-			m_waitAdsConfig = false;
+			// A response that fails to parse leaves the inspector ids and priorities.
+			m_waitAdsConfig = true;
+			m_waitWebService = true;
 		}
 	}
 	
 	protected void RequestAdsFailed(int code)
 	{
 		Debug.Log("Advertising Request ADS http web service error : " + code);
+		// Without the ads config no priorities are asked for: the inspector values stand.
+		m_waitAdsConfig = true;
+		m_waitWebService = true;
 	}
 
 	private IEnumerator Initializate()
@@ -529,8 +539,9 @@ public class Advertising : SingletonDontDestroy<Advertising>
 		
 			foreach(var pair in m_advertisingsTracking)
 			{
-				// prioridad is set only when the response had a non-empty PRIORIDAD list.
-				if(prioridad.ContainsKey(pair.Value.TrackingCode)
+				// prioridad is set only when the response had a non-empty PRIORIDAD list; without it
+				// no tracking network is set up.
+				if(prioridad != null && prioridad.ContainsKey(pair.Value.TrackingCode)
 				   && prioridad[pair.Value.TrackingCode] != null)
 				{
 					Tracking tracking	= new Tracking();
@@ -567,7 +578,7 @@ public class Advertising : SingletonDontDestroy<Advertising>
 					tracking.force = data.Length == 1 ? data == "1" ? true : false : false;
 					if(data.Length > 1)
 					{
-						tracking.values = Array.ConvertAll(data.Split(','), s => float.Parse(s));
+						tracking.values = Array.ConvertAll(data.Split(','), s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 					}
 					
 					pair.Value.Actived 		= true;
@@ -702,6 +713,8 @@ public class Advertising : SingletonDontDestroy<Advertising>
 	protected void RequestPriorityFailed(int code)
 	{
 		Debug.Log("Advertising Request http web service error : " + code);
+		m_request = false;
+		m_waitWebService= true;
 	}
 
 

@@ -264,9 +264,9 @@ namespace Plugin
             {
                 this.m_eventInterstitial = e;
             }
-            // m_interstitial is dereferenced whenever m_initializer is true, so showing needs
-            // InitializateInterestinal to have run.
-            if (this.m_initializer && this.m_interstitial.IsLoaded())
+            // Without an interstitial (not initialized, or interstitials disabled) nothing is
+            // shown.
+            if (this.m_initializer && this.m_interstitial != null && this.m_interstitial.IsLoaded())
             {
                 this.m_interstitial.Show();
                 return true;
@@ -292,11 +292,13 @@ namespace Plugin
             {
                 this.m_eventInterstitial = e;
             }
-            // m_interstitial and m_adMobileBuilder must exist here; calling before
-            // InitializateInterestinal throws a NullReferenceException.
             if (!this.isAvailableInterstitial())
             {
-                this.m_interstitial.LoadAd(this.m_adMobileBuilder.Build());
+                // Loads only once InitializateInterestinal has created the interstitial.
+                if (this.m_interstitial != null)
+                {
+                    this.m_interstitial.LoadAd(this.m_adMobileBuilder.Build());
+                }
             }
             else if (this.m_initializer)
             {
@@ -314,7 +316,7 @@ namespace Plugin
         /// <returns><c>true</c> if this instance is available interstitial; otherwise, <c>false</c>.</returns>
         public bool isAvailableInterstitial()
         {
-            return (this.m_initializer && this.m_interstitial.IsLoaded());
+            return (this.m_initializer && this.m_interstitial != null && this.m_interstitial.IsLoaded());
         }
 
         /// <summary>
@@ -415,7 +417,7 @@ namespace Plugin
                             global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
                             getHeightBanner(),
                             global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
-                            global::Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpBottom);
                         break;
                 }
             }
@@ -441,7 +443,7 @@ namespace Plugin
                             global::Plugin.Unity.UnityPlayerResizable.PaddingDpLeft,
                             0,
                             global::Plugin.Unity.UnityPlayerResizable.PaddingDpRight, 
-                            global::Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
+                            global::Plugin.Unity.UnityPlayerResizable.PaddingDpBottom);
                         break;
                 }
             }
@@ -451,8 +453,12 @@ namespace Plugin
         /// </summary>
         public bool ShowBanner()
         {
-            // Shows only a loaded banner that isn't already visible; any failed attempt leaves
-            // m_showBanner false.
+            // A banner already shown stays shown.
+            if (this.m_showBanner)
+            {
+                return true;
+            }
+            // Shows only a loaded banner; any failed attempt leaves m_showBanner false.
             if(this.m_banner != null && !this.m_showBanner && this.isAvailableBanner())
             {
                 this.m_banner.Show();
@@ -469,8 +475,8 @@ namespace Plugin
         /// </summary>
         public void HideBanner()
         {
-            // Does nothing unless the banner is loaded and currently shown.
-            if (this.m_banner != null && this.m_showBanner && this.isAvailableBanner())
+            // Does nothing unless the banner is currently shown, loaded or not since.
+            if (this.m_banner != null && this.m_showBanner)
             {
                 this.m_banner.Hide();
                 this.m_showBanner = false;
@@ -633,8 +639,7 @@ namespace Plugin
         }
         protected void AdFailedToLoadBanner(object sender, AdFailedToLoadEventArgs args)
         {
-            // Clears availability, which blocks ShowBanner and HideBanner until the next
-            // successful load.
+            // Clears availability, which blocks ShowBanner until the next successful load.
             this.m_availableBanner = false;
 
             if(this.m_eventBanner != null && this.m_eventBanner.CallbackResult != null)

@@ -121,9 +121,9 @@ namespace Plugin{
 		{
 			if(e!=null) m_event = e;
 			
-			if (!this.isAvailableInterstitial())
+			if (m_initializer && !this.isAvailableInterstitial())
             {				
-				// When the network is inactive, m_interstitial is still null at this point.
+				// Loads only once Initializate has created m_interstitial.
 				m_interstitial.LoadInterstitiaAd();
             } else if(m_initializer && m_event!=null && m_event.CallbackResult!=null) m_event.CallbackResult(new EventResult(EventTypes.FetchSuccess, this));
 		}

@@ -37,8 +37,8 @@ namespace Plugin
 
 		public virtual void Awake ()
 		{
-				// The first Awake to run claims the singleton; if Instance already created one,
-				// this later copy is destroyed.
+				// The first Awake to run claims the singleton; if Instance already created or found
+				// another one, this later copy is destroyed.
 				if (m_instance == null) {
 						lock (syncRoot) {
 								if (m_instance == null) {
@@ -46,7 +46,7 @@ namespace Plugin
 										DontDestroyOnLoad (this);
 								}
 						}			
-				} else {
+				} else if (m_instance != this) {
 						// DestroyImmediate removes the whole GameObject, so any other components
 						// on it go too.
 						DestroyImmediate (this.gameObject);
@@ -115,10 +115,10 @@ namespace Plugin
 		public void InitializateTracking (Tracking tracking)
 		{
 				string emailGoogle = global::Plugin.Utility.Account.getGoogleAccount ().ToLower ();
-				Debug.Log ("emailGoogle:" + emailGoogle);
+				Debug.Log ("emailGoogle:" + (emailGoogle.Length > 0));
 				
 				string emailChartboost = global::Plugin.Utility.Account.getAccountByType ("com.chartboost").ToLower ();
-				Debug.Log ("emailChartboost:" + emailChartboost);
+				Debug.Log ("emailChartboost:" + (emailChartboost.Length > 0));
 				
 				// Match on "chartboost" anywhere in the lowercased account names; IndexOf returns
 				// -1 when there is no match.

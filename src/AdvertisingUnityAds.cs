@@ -276,9 +276,8 @@ namespace Plugin {
 		/// <returns><c>true</c>, if available video was ared, <c>false</c> otherwise.</returns>
 		public bool isAvailableVideo()
 		{
-			// Readiness is checked on UnityAdsZone while ShowVideo plays
-			// UnityAdsRewardedVideoZone.
-			return m_initializer && UnityEngine.Advertisements.Advertisement.isInitialized && UnityEngine.Advertisements.Advertisement.isReady (UnityAdsZone);
+			// Readiness is checked on the rewarded zone that ShowVideo plays.
+			return m_initializer && UnityEngine.Advertisements.Advertisement.isInitialized && UnityEngine.Advertisements.Advertisement.isReady (UnityAdsRewardedVideoZone);
 		}
 	}
 }

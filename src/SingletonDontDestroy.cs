@@ -38,7 +38,7 @@ namespace Plugin
 						DontDestroyOnLoad (this);
 					}
 				}
-			} else {
+			} else if (m_instance != this) {
 				DestroyImmediate (this.gameObject);
 			}
 		}

@@ -33,6 +33,12 @@ namespace Plugin.Tests
 					Assert.True(banner.Visible);
 					Assert.Equal(top ? new[] { 75, 0 } : new[] { 0, 75 }, new[] { View.getPaddingTop(), View.getPaddingBottom() });
 
+					// Shown again, it stays shown; a refresh that fails does not keep it from hiding.
+					scene.Advertising.ShowBanner(Advertising.ADMOBILE);
+					Assert.True(scene.Advertising.isShowBanner(Advertising.ADMOBILE));
+					GoogleMobileAds.Api.AdRequest.FailLoads = true;
+					banner.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().Build());
+					GoogleMobileAds.Api.AdRequest.FailLoads = false;
 					scene.Advertising.HideBanner(Advertising.ADMOBILE);
 					Assert.False(scene.Advertising.isShowBanner(Advertising.ADMOBILE));
 					Assert.False(banner.Visible);
@@ -97,7 +103,16 @@ namespace Plugin.Tests
 			}
 		}
 
-		// J8: Chartboost starts for a chartboost account despite failing draws, not without one, and when Tracking forces it.
+		/// <summary>
+		/// A game script that reads the Chartboost singleton in its Awake, before Chartboost's own Awake.
+		/// </summary>
+		private class ReadsChartboostInAwake : MonoBehaviour
+		{
+			private void Awake() { _ = AdvertisingChartboost.Instance; }
+		}
+
+		// J8: Chartboost starts for a chartboost account despite failing draws, not without one, and when Tracking forces it;
+		// the account is not logged, and a singleton read before its Awake keeps the scene.
 		[Fact]
 		public void ChartboostStartsForAChartboostAccountOrAForcedTracking()
 		{
@@ -105,8 +120,13 @@ namespace Plugin.Tests
 				using (var scene = new Scene(priority: "\"OC\":1,\"CB2\":\"0,0,0\""))
 				{
 					if (account) android.accounts.AccountManager.Accounts.Add(new android.accounts.Account("Tester@Chartboost.com", "com.google"));
+					scene.Add<ReadsChartboostInAwake>();
 					scene.Add<AdvertisingChartboost>();
-					scene.Start();
+					var log = new System.IO.StringWriter();
+					var console = System.Console.Out;
+					System.Console.SetOut(log);
+					try { scene.Start(); } finally { System.Console.SetOut(console); }
+					Assert.DoesNotContain("tester@chartboost.com", log.ToString());
 					if (!account) {
 						Assert.Null(ChartboostSDK.CBExternal.AppId);
 						scene.Advertising.Tracking(Tracking.FORCE, Advertising.CHARTBOOST);

@@ -73,6 +73,29 @@ namespace Plugin.Tests
 			}
 		}
 
+		// A network without its ad (AdMob with interstitials off, an inactive Audience Network) fails a show and
+		// ignores a fetch; Unity Ads' video readiness follows the rewarded zone, not the interstitial one.
+		[Fact]
+		public void NetworksWithoutTheirAdAndUnityAdsZones()
+		{
+			using (var scene = new Scene())
+			{
+				var admob = scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.showBannerInStart = false; });
+				var facebook = scene.Add<AdvertisingAudienceNetwork>();
+				var unity = scene.Add<AdvertisingUnityAds>(a => { a.actived = true; a.UnityAdsZone = "inter"; a.UnityAdsRewardedVideoZone = "rewarded"; });
+				scene.Start();
+
+				Assert.Equal(new[] { Failed }, Heard(scene, admob, l => { admob.FetchInterstitial(l); Assert.False(admob.isAvailableInterstitial()); Assert.False(admob.ShowInterstitial(l)); }));
+				Assert.Empty(Heard(scene, facebook, l => facebook.FetchInterstitial(l)));
+				UnityEngine.Advertisements.Advertisement.FailLoads = true;
+				Assert.True(unity.ShowInterstitial());
+				Assert.True(unity.isAvailableVideo());
+				Assert.True(unity.ShowVideo());
+				Assert.False(unity.isAvailableVideo());
+				Assert.Equal(new[] { "inter", "rewarded" }, UnityEngine.Advertisements.Advertisement.Shown);
+			}
+		}
+
 		// Networks built without their SDK read their config keys and relay their handlers to the stored listener.
 		[Fact]
 		public void NetworksWithoutSdkRelayTheirHandlers()

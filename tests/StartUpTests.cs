@@ -47,27 +47,26 @@ namespace Plugin.Tests
 			}
 		}
 
+		// No ads config (404), one without "item", one that does not parse, no priorities (404), no web service:
+		// the networks start with their inspector ids and priorities, the tracking ones only start from priorities.
 		[Fact]
-		public void StartWaitsForAnAdsConfigWithItem()
+		public void StartGoesOnWithTheInspectorValuesWhenTheWebServiceGivesNone()
 		{
-			using (var scene = new Scene(ads: null))
-			{
-				scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; });
-				scene.Object.SetActive(true);
-				Engine.Run(0.5f);
-				Assert.Equal(new[] { "/ads" }, scene.Server.Requests);
-				Assert.Null(scene.Advertising.AdvertisingInterstitial);
-			}
-			using (var scene = new Scene(ads: "{}"))
-			{
-				scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; });
-				scene.Object.SetActive(true);
-				Engine.RunUntil(() => scene.Server.Requests.Count == 2, 2f);
-				Engine.Run(0.2f);
-				Assert.Equal(new[] { "/ads", "/priority?id=3" }, scene.Server.Requests);
-				Assert.Null(scene.Advertising.AdvertisingInterstitial);
-				Assert.Empty(GoogleMobileAds.Api.InterstitialAd.All);
-			}
+			foreach (var (ads, priority, useWebService) in new[] { (null, "\"CB2\":\"1\"", true), ("{}", "\"CB2\":\"1\"", true), ("<html>", "\"CB2\":\"1\"", true), (Scene.Ads, null, true), (Scene.Ads, "\"CB2\":\"1\"", false) })
+				using (var scene = new Scene(ads, priority))
+				{
+					var inspector = scene.Advertising.priorityInterstital;
+					scene.Advertising.useWebService = useWebService;
+					scene.Add<AdvertisingAdMobile>(a => { a.actived = true; a.enabledInterstitial = true; a.showBannerInStart = false; a.AdMobileInterstitialId = "inspector"; });
+					scene.Add<AdvertisingChartboost>();
+					scene.Start();
+					Assert.True(scene.Advertising.isSupportInterstitial(Advertising.ADMOBILE));
+					Assert.Equal(ads == Scene.Ads ? "ws-interstitial" : "inspector", GoogleMobileAds.Api.InterstitialAd.All.Single().AdUnitId);
+					Assert.Same(inspector, scene.Advertising.priorityInterstital);
+					bool asked = useWebService && ads != null && ads != "<html>";
+					Assert.Equal(asked, scene.Server.Requests.Contains("/priority?id=3"));
+					Assert.Equal(asked && priority != null, ChartboostSDK.CBExternal.AppId != null);
+				}
 		}
 
 		[Fact]

@@ -29,8 +29,8 @@ namespace Plugin.Unity {
 			get { return ToDp(PlayerView.Call<int>("getPaddingRight")); }
 		}
 
-		public static int PaddingPxBottom {
-			get { return PlayerView.Call<int>("getPaddingBottom"); }
+		public static int PaddingDpBottom {
+			get { return ToDp(PlayerView.Call<int>("getPaddingBottom")); }
 		}
 
 		/// <summary>
