@@ -1288,10 +1288,13 @@ public class Advertising : SingletonDontDestroy<Advertising>
 
 	/// <summary>
 	/// This is true if any registered network has an interstitial ready, whatever the priority
-	/// lists say.
+	/// lists say; false before initialisation.
 	/// </summary>
 	public bool isAvailableInterstitial()
 	{
+		if (m_advertisingsInterstitial == null) {
+			return false;
+		}
 		foreach(var pair in m_advertisingsInterstitial){
 			if(pair.Value.isAvailableInterstitial()){
 				return true;
@@ -1311,6 +1314,9 @@ public class Advertising : SingletonDontDestroy<Advertising>
 
 	public bool isAvailableVideo()
 	{
+		if (m_advertisingsVideo == null) {
+			return false;
+		}
 		foreach(var pair in m_advertisingsVideo){
 			if(pair.Value.isAvailableVideo()){
 				return true;
@@ -1342,8 +1348,8 @@ public class Advertising : SingletonDontDestroy<Advertising>
 	//********************************************************************************************************** [GET]
 
 	public IAdvertising getAdvertising(int advertisingId) {
-		// This throws if called before initialisation creates the map.
-		if (m_advertisings.ContainsKey (advertisingId)) {
+		// Null before initialisation creates the map.
+		if (m_advertisings != null && m_advertisings.ContainsKey (advertisingId)) {
 			return m_advertisings[advertisingId];
 		}
 		return null;

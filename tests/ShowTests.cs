@@ -145,8 +145,11 @@ namespace Plugin.Tests
 			using (var scene = Interstitials("\"OC\":1"))
 			{
 				var heyzap = scene.Add<AdvertisingHeyzap>(a => { a.actived = true; a.enabledVideo = true; });
-				scene.Start();
 				var advertising = scene.Advertising;
+				// Asked before start-up, nothing is there yet.
+				Assert.Null(advertising.getAdvertising(Advertising.HEYZAP));
+				Assert.False(advertising.isAvailableInterstitial() || advertising.isAvailableVideo());
+				scene.Start();
 				Assert.True(advertising.isSupportInterstitial(Advertising.ADMOBILE));
 				Assert.False(advertising.isSupportVideo(Advertising.ADMOBILE));
 				Assert.True(advertising.isAvailableVideo(Advertising.HEYZAP));
