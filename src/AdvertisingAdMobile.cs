@@ -266,7 +266,7 @@ namespace Plugin
             }
             // Without an interstitial (not initialized, or interstitials disabled) nothing is
             // shown.
-            if (this.m_initializer && this.m_interstitial != null && this.m_interstitial.IsLoaded())
+            if (this.isAvailableInterstitial())
             {
                 this.m_interstitial.Show();
                 return true;
