@@ -5,11 +5,11 @@ using Xunit;
 namespace Plugin.Tests
 {
 	/// <summary>
-	/// J10: Flurry and Google analytics.
+	/// Flurry and Google analytics.
 	/// </summary>
 	public class AnalyticsTests
 	{
-		// J10: both log the initial view at Start and send each event to their SDK.
+		// Both log the initial view at Start and send each event to their SDK.
 		[Fact]
 		public void AnalyticsLogTheInitialViewAndSendEvents()
 		{

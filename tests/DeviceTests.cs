@@ -5,7 +5,7 @@ using Xunit;
 namespace Plugin.Tests
 {
 	/// <summary>
-	/// J6-J8: the AdMob banner and the player view, the network watch and the install tracking.
+	/// The AdMob banner and the player view, the network watch and the install tracking.
 	/// </summary>
 	public class DeviceTests
 	{
@@ -16,7 +16,7 @@ namespace Plugin.Tests
 			return Engine.RunUntil(() => { lock (scene.Server.Requests) return scene.Server.Requests.Contains("/tracking?" + query); }, 3f);
 		}
 
-		// J6: the start banner shows on connect and pads the player view on its side until hidden.
+		// The start banner shows on connect and pads the player view on its side until hidden.
 		[Fact]
 		public void StartBannerShowsAndPadsThePlayerViewUntilHidden()
 		{
@@ -53,7 +53,7 @@ namespace Plugin.Tests
 				}
 		}
 
-		// J7: offline and back raise the events, an offline show shows nothing, and the empty network is refetched on reconnect.
+		// Offline and back raise the events, an offline show shows nothing, and the empty network is refetched on reconnect.
 		[Fact]
 		public void NetworkWatchRaisesEventsAndRefetchesOnReconnect()
 		{
@@ -88,7 +88,7 @@ namespace Plugin.Tests
 			}
 		}
 
-		// J8: a forced SS2 code starts the Supersonic agent, reports the app start and the install.
+		// A forced SS2 code starts the Supersonic agent, reports the app start and the install.
 		[Fact]
 		public void SupersonicTrackingCodeStartsTheAgentAndReportsTheInstall()
 		{
@@ -111,7 +111,7 @@ namespace Plugin.Tests
 			private void Awake() { _ = AdvertisingChartboost.Instance; }
 		}
 
-		// J8: Chartboost starts for a chartboost account despite failing draws, not without one, and when Tracking forces it;
+		// Chartboost starts for a chartboost account despite failing draws, not without one, and when Tracking forces it;
 		// the account is not logged, and a singleton read before its Awake keeps the scene.
 		[Fact]
 		public void ChartboostStartsForAChartboostAccountOrAForcedTracking()
@@ -137,7 +137,7 @@ namespace Plugin.Tests
 				}
 		}
 
-		// J8: PRIORIDAD codes: an integer 1 forces past BV, "0" skips, draws pass only when BV is within the SDK level.
+		// PRIORIDAD codes: an integer 1 forces past BV, "0" skips, draws pass only when BV is within the SDK level.
 		[Fact]
 		public void PrioridadTrackingCodesAreReadAsForceDrawsAndBuild()
 		{
@@ -152,7 +152,7 @@ namespace Plugin.Tests
 				}
 		}
 
-		// J8: IsTracking needs the SDK level and all three draws, passes once per device and code, and force always passes.
+		// IsTracking needs the SDK level and all three draws, passes once per device and code, and force always passes.
 		[Fact]
 		public void IsTrackingRules()
 		{

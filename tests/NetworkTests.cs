@@ -6,7 +6,7 @@ using static Plugin.EventTypes;
 namespace Plugin.Tests
 {
 	/// <summary>
-	/// J9: each network adapter turns its SDK's events into EventResults for the stored listeners.
+	/// Each network adapter turns its SDK's events into EventResults for the stored listeners.
 	/// </summary>
 	public class NetworkTests
 	{

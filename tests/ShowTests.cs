@@ -5,7 +5,7 @@ using Xunit;
 namespace Plugin.Tests
 {
 	/// <summary>
-	/// J2-J5: interstitials and videos shown by priority, on exit, and by id.
+	/// Interstitials and videos shown by priority, on exit, and by id.
 	/// </summary>
 	public class ShowTests
 	{

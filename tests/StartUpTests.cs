@@ -5,7 +5,7 @@ using Xunit;
 namespace Plugin.Tests
 {
 	/// <summary>
-	/// J1: Advertising.Start reads the ads config and the priorities and starts the networks.
+	/// Advertising.Start reads the ads config and the priorities and starts the networks.
 	/// </summary>
 	public class StartUpTests
 	{
