@@ -532,8 +532,8 @@ namespace Plugin
             // 50, above that 90.
             if (this.sizeBanner.IsSmartBanner)
             {
-                float height = (float)UnityEngine.Screen.height;
-                float width = (float)UnityEngine.Screen.width;
+                float height = UnityEngine.Screen.height;
+                float width = UnityEngine.Screen.width;
                 float heightReturn = (height <= 400) ? 32 : (height <= 720) ? 50 : 90;
 
                 // Mejora Admob 12/02/2016
