@@ -29,7 +29,7 @@ namespace Plugin.Tests
 					Scene.Frames();
 				}
 				var opened = scene.Events.Where(e => e.EventType == EventTypes.Opened).Select(e => e.Advertising.Id);
-				Assert.Equal(new[] { 3, 1, 6, 3 }, opened);
+				Assert.Equal(new[] { Advertising.ADMOBILE, Advertising.FACEBOOK, Advertising.STARTAPP, Advertising.ADMOBILE }, opened);
 				Assert.Equal(new[] { EventTypes.Opened, EventTypes.Skipped, EventTypes.Closed }, scene.Types().Take(3));
 				Assert.Equal(1, Advertising.CurrentPriorityInterstitial);
 

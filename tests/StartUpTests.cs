@@ -38,8 +38,8 @@ namespace Plugin.Tests
 				Assert.True(advertising.enableRotationVideo);
 				Assert.False(advertising.enableBannerGameplay);
 				// Registered by format: the inactive AppLovin and the interstitial-less Heyzap are left out.
-				Assert.Equal(new[] { 3, 6 }, advertising.AdvertisingInterstitial.Keys.OrderBy(k => k));
-				Assert.Equal(new[] { 2 }, advertising.AdvertisingsVideo.Keys);
+				Assert.Equal(new[] { Advertising.ADMOBILE, Advertising.STARTAPP }, advertising.AdvertisingInterstitial.Keys.OrderBy(k => k));
+				Assert.Equal(new[] { Advertising.HEYZAP }, advertising.AdvertisingsVideo.Keys);
 				// The start interstitial comes from the exit list: AdMob.
 				Assert.Equal(1, GoogleMobileAds.Api.InterstitialAd.All.Single().Shows);
 				Assert.Equal(0, StartApp.StartAppWrapper.Shows);
